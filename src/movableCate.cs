@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// Pushes the crate along the player's facing when E is pressed.
+/// </summary>
+public class movableCate : MonoBehaviour {
+
+
+    Vector3 rTrans;
+
+    Rigidbody rb;
+
+    float rTransZ;
+
+    public AudioClip moveSound;
+    AudioSource source;
+    // Use this for initialization
+    void Start () {
+        rb = GetComponent<Rigidbody>();
+        source = GetComponent<AudioSource>();
+    }
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+    void OnTriggerEnter(Collider collider)
+    {
+        if (collider.gameObject.tag == "Player")
+        {
+            rTrans = collider.gameObject.GetComponent<Transform>().forward;
+
+            // GetKeyDown is only true this frame, so E must be pressed on the exact frame the
+            // player enters the trigger.
+            if (Input.GetKeyDown(KeyCode.E))
+            {
+                source.PlayOneShot(moveSound);
+
+                // Force is 60 times the player's unit forward vector, added once per push.
+                rb.AddForce(rTrans * 60);
+            }
+
+        }
+    }
+}
