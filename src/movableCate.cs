@@ -25,14 +25,12 @@ public class movableCate : MonoBehaviour {
 	
 	}
 
-    void OnTriggerEnter(Collider collider)
+    void OnTriggerStay(Collider collider)
     {
         if (collider.gameObject.tag == "Player")
         {
             rTrans = collider.gameObject.GetComponent<Transform>().forward;
 
-            // GetKeyDown is only true this frame, so E must be pressed on the exact frame the
-            // player enters the trigger.
             if (Input.GetKeyDown(KeyCode.E))
             {
                 source.PlayOneShot(moveSound);
