@@ -33,7 +33,7 @@ public class Bullet : MonoBehaviour {
 	{
         if (collider.gameObject.tag == "Player")
 		{
-            source.PlayOneShot(groundHit);
+            AudioSource.PlayClipAtPoint(groundHit, transform.position);
 			Destroy(gameObject);
 		}
 	}

@@ -51,11 +51,14 @@ public class DoorScript : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Clears the flag for any collider leaving, not only the Player.
+    /// Clears the flag when the Player leaves.
     /// </summary>
     void OnTriggerExit(Collider collider)
     {
-        isPlayerHere = false;
+        if (collider.gameObject.tag == "Player")
+        {
+            isPlayerHere = false;
+        }
     }
 
     void OnGUI()

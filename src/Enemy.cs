@@ -62,14 +62,14 @@ public class Enemy : MonoBehaviour {
 
             if (Physics.Raycast(attack, out hit, wallrange))
             {
-                // turnDelay limits random turns to one every 10 physics steps while a wall is in
-                // range.
+                // turnDelay limits the full random turn to one every 10 physics steps while a wall
+                // is in range.
                 if (turnDelay >= 10)
                 {
                     transform.Rotate(new Vector3(0, Random.Range(0, 360), 0));
                     turnDelay = 0;
                 }
-                if (hit.collider.gameObject.tag == "UnTagged") {
+                if (hit.collider.gameObject.tag == "Untagged") {
                     transform.Rotate(new Vector3(0, Random.Range(90, 270), 0));
                 }
             }

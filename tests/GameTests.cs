@@ -206,7 +206,7 @@ public class GameTests
         UnityEngine.Object.Instantiate(Spectre.Shot, new Vector3(0, 0, -2), Quaternion.identity);
         Run(5);
         Assert.Equal(0, Count("Shot(Clone)"));
-        Assert.Contains("Shot(Clone) plays groundHit", Printed);
+        Assert.Contains("groundHit plays at", Printed);
         Assert.Equal(99, Systems.Health);
         Systems.Health = 0;
         Run(1);

@@ -224,6 +224,7 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public void PlayOneShot(AudioClip clip) => Console.WriteLine(gameObject.name + " plays " + clip.name);
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) => Console.WriteLine(clip.name + " plays at " + position);
     }
 
     /// <summary>A sound, known by its name.</summary>
