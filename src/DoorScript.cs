@@ -12,7 +12,7 @@ public class DoorScript : MonoBehaviour {
     AudioSource source;
     Animation doorAnim;
     bool isOpen;
-    float dc;
+    float pressCount;
     // Use this for initialization
     void Start () {
      doorAnim = doorModel.GetComponent<Animation>();
@@ -26,18 +26,18 @@ public class DoorScript : MonoBehaviour {
 
         if (isPlayerHere == true && Input.GetKeyDown(KeyCode.E))
         {
-            // dc alternates 1, 2, 0: the first press opens, the second closes and resets the
-            // count.
-            dc++;
-            if (dc == 1)
+            // pressCount alternates 1, 2, 0: the first press opens, the second closes and resets
+            // the count.
+            pressCount++;
+            if (pressCount == 1)
             {
                 doorAnim.CrossFade("Open");
                 source.PlayOneShot(OpenDoor);
             }
-            if (dc == 2)
+            if (pressCount == 2)
             {
                 doorAnim.CrossFade("Close");
-                dc = 0;
+                pressCount = 0;
                 source.PlayOneShot(CloseDoor);
             }
         }
