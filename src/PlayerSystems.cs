@@ -33,7 +33,7 @@ public class PlayerSystems : MonoBehaviour {
     public GameObject handModel;
     Animation handAnim;
 
-    private Mouse_Look mle;
+    private Mouse_Look mouseLook;
 
     float cubes = 100;
 
@@ -90,7 +90,7 @@ public class PlayerSystems : MonoBehaviour {
 
        handAnim = handModel.GetComponent<Animation>();
         // Requires a GameObject named "PlayerCam" with a Mouse_Look component, or Start throws.
-        mle = GameObject.Find("PlayerCam").GetComponent<Mouse_Look>();
+        mouseLook = GameObject.Find("PlayerCam").GetComponent<Mouse_Look>();
 
     }
 
