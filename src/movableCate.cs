@@ -6,7 +6,7 @@ using UnityEngine;
 public class movableCate : MonoBehaviour {
 
 
-    Vector3 rTrans;
+    Vector3 pushDirection;
 
     Rigidbody rb;
 
@@ -29,14 +29,14 @@ public class movableCate : MonoBehaviour {
     {
         if (collider.gameObject.tag == "Player")
         {
-            rTrans = collider.gameObject.GetComponent<Transform>().forward;
+            pushDirection = collider.gameObject.GetComponent<Transform>().forward;
 
             if (Input.GetKeyDown(KeyCode.E))
             {
                 source.PlayOneShot(moveSound);
 
                 // Force is 60 times the player's unit forward vector, added once per push.
-                rb.AddForce(rTrans * 60);
+                rb.AddForce(pushDirection * 60);
             }
 
         }
